@@ -48,15 +48,15 @@ namespace DownloadMP3
             System.Console.WriteLine(e.Url);
             string data = e.Url;
             words = data.Split('/');
-            System.Console.WriteLine(words[7]);
-            string fileName = System.IO.Path.GetFileName(HttpUtility.UrlDecode(words[7]));
+            System.Console.WriteLine(words[Math.Min(7, words.Length - 1)]);
+            string fileName = System.IO.Path.GetFileName(HttpUtility.UrlDecode(words[Math.Min(7, words.Length - 1)]));
             var request = new DownloadManager.Request(Android.Net.Uri.Parse(e.Url));
             request.AllowScanningByMediaScanner();
             request.SetNotificationVisibility(Android.App.DownloadVisibility.VisibleNotifyCompleted);
             request.SetDestinationInExternalPublicDir(Android.OS.Environment.DirectoryDownloads, fileName+"unduh-lagu.top.mp3");
             var manager = (DownloadManager)GetSystemService(Android.Content.Context.DownloadService);
             manager.Enqueue(request);
-            Toast.MakeText(this.ApplicationContext, "Downloading " + HttpUtility.UrlDecode(words[7]) + "...", ToastLength.Long).Show();
+            Toast.MakeText(this.ApplicationContext, "Downloading " + HttpUtility.UrlDecode(words[Math.Min(7, words.Length - 1)]) + "...", ToastLength.Long).Show();
         }
 
         public override void OnBackPressed()
