@@ -38,12 +38,12 @@ namespace DownloadMP3
             webView.Settings.UseWideViewPort = true;
             webView.SetLayerType(LayerType.Hardware, null);
             webView.SetWebViewClient(new WebChromeClient2());
-            webView.Download += MWebview_Download;
+            webView.Download += WebView_Download;
             webView.Settings.SetTextSize(WebSettings.TextSize.Normal);
             webView.LoadUrl("http://freemp3-downloader.com");
             dlgAlert = new AlertDialog.Builder(this).Create();
         }
-        public void MWebview_Download(object sender, DownloadEventArgs e)
+        public void WebView_Download(object sender, DownloadEventArgs e)
         {
             System.Console.WriteLine(e.Url);
             string data = e.Url;
