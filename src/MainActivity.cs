@@ -113,10 +113,10 @@ namespace DownloadMP3
             {
                 base.OnReceivedError(view, errorCode, description, failingUrl);
                 dlgAlert.SetMessage("Check Your Internet Connection...");
-                dlgAlert.SetButton("Try Again", handllerNotingButton);
+                dlgAlert.SetButton("Try Again", TryAgainButton_Click);
                 dlgAlert.Show();
             }
-            private void handllerNotingButton(object sender, DialogClickEventArgs e)
+            private void TryAgainButton_Click(object sender, DialogClickEventArgs e)
             {
                 webView.LoadUrl("http://freemp3-downloader.com");
             }
