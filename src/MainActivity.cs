@@ -37,7 +37,7 @@ namespace DownloadMP3
             webView.Settings.DomStorageEnabled = true;
             webView.Settings.UseWideViewPort = true;
             webView.SetLayerType(LayerType.Hardware, null);
-            webView.SetWebViewClient(new WebChromeClient2());
+            webView.SetWebViewClient(new MyWebViewClient());
             webView.Download += WebView_Download;
             webView.Settings.SetTextSize(WebSettings.TextSize.Normal);
             webView.LoadUrl("http://freemp3-downloader.com");
@@ -87,7 +87,7 @@ namespace DownloadMP3
                 }
             }
         }
-        public class WebChromeClient2 : WebViewClient
+        public class MyWebViewClient : WebViewClient
         {
             public override bool ShouldOverrideUrlLoading(WebView view, string url)
             {
