@@ -46,8 +46,7 @@ namespace DownloadMP3
         public void WebView_Download(object sender, DownloadEventArgs e)
         {
             System.Console.WriteLine(e.Url);
-            string data = e.Url;
-            words = data.Split('/');
+            words = e.Url.Split('/');
             System.Console.WriteLine(words[Math.Min(7, words.Length - 1)]);
             string fileName = System.IO.Path.GetFileName(HttpUtility.UrlDecode(words[Math.Min(7, words.Length - 1)]));
             var request = new DownloadManager.Request(Android.Net.Uri.Parse(e.Url));
