@@ -47,15 +47,16 @@ namespace DownloadMP3
         {
             System.Console.WriteLine(e.Url);
             words = e.Url.Split('/');
-            System.Console.WriteLine(words[Math.Min(7, words.Length - 1)]);
-            string fileName = System.IO.Path.GetFileName(HttpUtility.UrlDecode(words[Math.Min(7, words.Length - 1)]));
+            string song = words[Math.Min(7, words.Length - 1)];
+            System.Console.WriteLine(song);
+            string fileName = System.IO.Path.GetFileName(HttpUtility.UrlDecode(song));
             var request = new DownloadManager.Request(Android.Net.Uri.Parse(e.Url));
             request.AllowScanningByMediaScanner();
             request.SetNotificationVisibility(Android.App.DownloadVisibility.VisibleNotifyCompleted);
             request.SetDestinationInExternalPublicDir(Android.OS.Environment.DirectoryDownloads, fileName+"unduh-lagu.top.mp3");
             var manager = (DownloadManager)GetSystemService(Android.Content.Context.DownloadService);
             manager.Enqueue(request);
-            Toast.MakeText(this.ApplicationContext, "Downloading " + HttpUtility.UrlDecode(words[Math.Min(7, words.Length - 1)]) + "...", ToastLength.Long).Show();
+            Toast.MakeText(this.ApplicationContext, "Downloading " + HttpUtility.UrlDecode(song) + "...", ToastLength.Long).Show();
         }
 
         public override void OnBackPressed()
